@@ -54,6 +54,7 @@ public class LevelObject : MonoBehaviour {
         // maxForce/minimumDivider and maxForce, e.g. 500/8 = 62.5 up to 500.
         float force=Mathf.Clamp(maxForce/ySize,maxForce/minimumDivider,maxForce);
         rb.AddForce(other.GetComponent<ForceWaveMove>().direction * force, ForceMode2D.Impulse);
+        StartCoroutine(MakePushable());
 
     }
     IEnumerator MakePushable()

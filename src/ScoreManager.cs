@@ -6,11 +6,10 @@ public class ScoreManager : MonoBehaviour {
     public UnityEngine.UI.Text score1Text;
     public UnityEngine.UI.Text score2Text;
 
-    /// <summary>
-    /// Unity only calls OnGUI with that exact casing, so this is never invoked by the engine.
-    /// </summary>
-    void OnGui()
+    void OnGUI()
     {
+        score1 = Globals.instance.scores[0];
+        score2 = Globals.instance.scores[1];
         score1Text.text = score1.ToString();
         score2Text.text = score2.ToString();
     }
