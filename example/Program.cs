@@ -28,8 +28,8 @@ public static class Program
                 Click(line.Substring(6));
             else
             {
-                string[] parts = line.Split(';').Select(p => p.Trim()).ToArray();
-                Input.Hold(parts.Skip(1).Where(p => p.Length > 0).ToArray());
+                string[] parts = line.Split(';');
+                Input.Hold(parts.Skip(1).Where(p => !string.IsNullOrWhiteSpace(p)).ToArray());
                 for (int i = int.Parse(parts[0]); i > 0; i--)
                     Engine.Frame();
             }

@@ -39,8 +39,8 @@ public static class Engine
     /// </summary>
     public static void Load(int index)
     {
-        foreach (GameObject g in All().ToList())
-            g.Leave();
+        foreach (Transform root in roots.ToList())
+            root.gameObject.Leave();
         touching.Clear();
         doomed.Clear();
         pending = -1;
@@ -100,13 +100,9 @@ public static class Engine
                     overlaps.Add((colliders[i], colliders[j]));
         List<(BoxCollider2D, BoxCollider2D)> entered = overlaps.Where(p => !touching.Contains(p) && !touching.Contains((p.Item2, p.Item1))).ToList();
         touching = overlaps;
-        foreach ((BoxCollider2D a, BoxCollider2D b) in entered)
-        {
+        foreach ((BoxCollider2D a, BoxCollider2D b) in entered.Concat(entered.Select(p => (p.Item2, p.Item1))).ToList())
             foreach (MonoBehaviour s in a.gameObject.components.OfType<MonoBehaviour>().ToList())
                 s.Send("OnTriggerEnter2D", b);
-            foreach (MonoBehaviour s in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-                s.Send("OnTriggerEnter2D", a);
-        }
     }
 
     internal static List<Transform> Siblings(Transform parent)

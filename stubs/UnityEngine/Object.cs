@@ -22,9 +22,7 @@ public class Object
     /// </summary>
     public static Object Instantiate(Object original)
     {
-        Engine.building = true;
         GameObject copy = ((GameObject)original).Copy();
-        Engine.building = false;
         Engine.Wake(copy.Tree().SelectMany(g => g.components));
         return copy;
     }
