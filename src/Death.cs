@@ -47,6 +47,7 @@ public class Death : MonoBehaviour {
                     // Moves the player two units down, one below the effect, so it drops out of
                     // view.
                     transform.position = respawn;
+                    isDying = true;
                     this.enabled = false;
                     return;
                 }
