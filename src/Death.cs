@@ -37,16 +37,16 @@ public class Death : MonoBehaviour {
                     Globals.instance.StartCoroutine(Globals.instance.BackToMenu(2.5f));
                     // The final death effect has its respawn disabled so the player stays gone
                     // while the menu reload is pending.
-                    var deathPrefa = Instantiate(deathPrefab) as GameObject;
-                    deathPrefa.GetComponent<RespawnDelay>().enabled = false;
-                    Vector2 respawn = transform.position;
-                    respawn.y--;
-                    deathPrefa.transform.position = respawn;
-                    respawn.y--;
+                    var finalDeathEffect = Instantiate(deathPrefab) as GameObject;
+                    finalDeathEffect.GetComponent<RespawnDelay>().enabled = false;
+                    Vector2 dropPosition = transform.position;
+                    dropPosition.y--;
+                    finalDeathEffect.transform.position = dropPosition;
+                    dropPosition.y--;
 
                     // Moves the player two units down, one below the effect, so it drops out of
                     // view.
-                    transform.position = respawn;
+                    transform.position = dropPosition;
                     isDying = true;
                     this.enabled = false;
                     return;
@@ -56,21 +56,21 @@ public class Death : MonoBehaviour {
             pp.controllerLock = true;
             pp.slider.value = 0;
             pp.StopAllCoroutines();
-            var jo = Instantiate(deathPrefab) as GameObject;
-            Vector2 po = transform.position;
-            po.y--;
-            jo.transform.position = po;
-            jo.GetComponent<RespawnDelay>().player = gameObject;
+            var deathEffect = Instantiate(deathPrefab) as GameObject;
+            Vector2 deathPosition = transform.position;
+            deathPosition.y--;
+            deathEffect.transform.position = deathPosition;
+            deathEffect.GetComponent<RespawnDelay>().player = gameObject;
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
-            transform.position = po;
+            transform.position = deathPosition;
             // Increments the score slot indexed by this player's ID; scores holds two entries, so
             // IDs must be 0 or 1.
             Globals.instance.scores[pp.playerID]++;
 
 
-            foreach (Sticky x in GetComponentsInChildren<Sticky>())
+            foreach (Sticky sticky in GetComponentsInChildren<Sticky>())
             {
-                x.StartCoroutine(x.DestroyAfterSeconds(0.1f));
+                sticky.StartCoroutine(sticky.DestroyAfterSeconds(0.1f));
             }
         }
     }
