@@ -51,7 +51,7 @@ public class PlayerPush : MonoBehaviour
     void Update()
     {
         // On game over the player is frozen and can no longer die or collide.
-        if (Globals.instance.gameOver == true)
+        if (Globals.instance.gameOver)
         {
             controllerLock = true;
             rigidBody.isKinematic = true;
@@ -96,23 +96,22 @@ public class PlayerPush : MonoBehaviour
     /// </summary>
     void Clamp()
     {
-        float y = Camera.main.orthographicSize;
-        float xlow = -y * 2 + 1.5f;
-        float xhigh = y * 2 - 1.5f;
-        float ylow = -y + 0.5f;
-        float yhigh = y - 0.5f;
+        float size = Camera.main.orthographicSize;
+        float xlow = -size * 2 + 1.5f;
+        float xhigh = size * 2 - 1.5f;
+        float ylow = -size + 0.5f;
+        float yhigh = size - 0.5f;
         Vector2 pos = new Vector2(
         Mathf.Clamp(transform.position.x, xlow, xhigh),
         Mathf.Clamp(transform.position.y, ylow, yhigh));
         transform.position=pos;
-        Rigidbody2D rb = GetComponent<Rigidbody2D>();
         // Reaching a clamped edge reverses that velocity component, scaled by bounciness, for an
         // edge bounce.
         if (transform.position.x == xlow || transform.position.x == xhigh)
-            rb.velocity = new Vector3(-rb.velocity.x * bounciness, rb.velocity.y);
+            rigidBody.velocity = new Vector2(-rigidBody.velocity.x * bounciness, rigidBody.velocity.y);
         if (transform.position.y == ylow || transform.position.y == yhigh)
         {
-            rb.velocity = new Vector3(rb.velocity.x, -rb.velocity.y*bounciness);
+            rigidBody.velocity = new Vector2(rigidBody.velocity.x, -rigidBody.velocity.y*bounciness);
         }
         // Mass is held at 1 or more.
         if (rigidBody.mass < 1)
@@ -162,15 +161,15 @@ public class PlayerPush : MonoBehaviour
     void SpawnForceWave(float angle, Vector2 direction)
     {
         sound.Play();
-        GameObject instance1 = Instantiate(forceWave) as GameObject;
-        instance1.transform.position = transform.position;
+        GameObject wave = Instantiate(forceWave) as GameObject;
+        wave.transform.position = transform.position;
         angle = angle * Mathf.Rad2Deg+180;
-        instance1.GetComponent<ForceWaveMove>().SetAngle(angle);
-        instance1.GetComponent<ForceWaveMove>().belongsTo = playerName;
-        instance1.transform.eulerAngles = new Vector3(0, 0, angle);
+        wave.GetComponent<ForceWaveMove>().SetAngle(angle);
+        wave.GetComponent<ForceWaveMove>().belongsTo = playerName;
+        wave.transform.eulerAngles = new Vector3(0, 0, angle);
 
-        GameObject instance2 = Instantiate(forceAllDirection) as GameObject;
-        instance2.transform.position = transform.position;
+        GameObject allDirectionEffect = Instantiate(forceAllDirection) as GameObject;
+        allDirectionEffect.transform.position = transform.position;
     }
     /// <summary>
     /// None means no device yet; Update ignores input in that state.
