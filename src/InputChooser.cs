@@ -7,9 +7,9 @@ using UnityEngine;
 public class InputChooser : MonoBehaviour {
     public PlayerPush[] players;
     int index;
-    bool mouse = true;
-    bool c1 = true;
-    bool c2 = true;
+    bool mouseFree = true;
+    bool controller1Free = true;
+    bool controller2Free = true;
 
 	// Use this for initialization
 	void Start () {
@@ -17,24 +17,24 @@ public class InputChooser : MonoBehaviour {
 	
     // Update is called once per frame
 	void Update () {
-	    if (mouse && Input.GetMouseButtonUp(0))
+	    if (mouseFree && Input.GetMouseButtonUp(0))
         {
-            mouse = false;
+            mouseFree = false;
             players[index++].Activate(PlayerPush.InputMode.Mouse);
         }
-        if (c1)
+        if (controller1Free)
         {
             if(Input.GetAxis("Joystick 1 axis left") == 1 || Input.GetAxis("Joystick 1 axis right") == 1)
             {
-                c1 = false;
+                controller1Free = false;
                 players[index++].Activate(PlayerPush.InputMode.Controller1);
             }
         }
-        if (c2)
+        if (controller2Free)
         {
             if (Input.GetAxis("Joystick 2 axis left") == 1 || Input.GetAxis("Joystick 2 axis right") == 1)
             {
-                c2 = false;
+                controller2Free = false;
                 players[index++].Activate(PlayerPush.InputMode.Controller2);
             }
         }
@@ -42,10 +42,10 @@ public class InputChooser : MonoBehaviour {
         // timer starts; disabling this stops further assignment.
         if (index == players.Length)
         {
-            foreach (PlayerPush x in players)
+            foreach (PlayerPush player in players)
             {
-                x.rigidBody.isKinematic = false;
-                x.controllerLock = false;
+                player.rigidBody.isKinematic = false;
+                player.controllerLock = false;
             }
             Globals.instance.StartCoroutine(Globals.instance.Timer());
             ShowMessage.Show("Start!");
