@@ -67,7 +67,7 @@ public class FollowMouse : MonoBehaviour
         {
             pos.y = Mathf.Sin(angle) * radius;
         }
-        transform.localPosition = new Vector2(pos.x, pos.y);
+        transform.localPosition = pos;
         transform.eulerAngles = new Vector3(0, 0, angle * Mathf.Rad2Deg);
     }
 }

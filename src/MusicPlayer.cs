@@ -29,9 +29,7 @@ public class MusicPlayer : MonoBehaviour
     /// </summary>
     void Start()
     {
-        AudioMixer mixer = Resources.Load("AudioMixer") as AudioMixer;
-        
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < audioSources.Length; i++)
         {
             GameObject child = new GameObject("Player");
             child.transform.parent = gameObject.transform;
@@ -52,10 +50,8 @@ public class MusicPlayer : MonoBehaviour
         if (!running)
             return;
 
-        double time = AudioSettings.dspTime;
-
         // Queues the next clip one second ahead on the DSP clock for gapless playback.
-        if (time + 1.0 > nextEventTime)
+        if (AudioSettings.dspTime + 1.0 > nextEventTime)
         {
             
             if (start)

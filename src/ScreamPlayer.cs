@@ -23,7 +23,7 @@ public class ScreamPlayer : MonoBehaviour
     {
 
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < audioSources.Length; i++)
         {
             GameObject child = new GameObject("Player");
             child.transform.parent = gameObject.transform;
@@ -43,9 +43,7 @@ public class ScreamPlayer : MonoBehaviour
         if (!running)
             return;
 
-        double time = AudioSettings.dspTime;
-
-        if (time + 1.0 > nextEventTime)
+        if (AudioSettings.dspTime + 1.0 > nextEventTime)
         {
 
             audioSources[flip].clip = clips[Random.Range(0, clips.Length)];
@@ -55,7 +53,7 @@ public class ScreamPlayer : MonoBehaviour
            
             // Next scream comes a random 1.5 to 5 seconds after the last was scheduled.
             nextEventTime += Random.Range(1.5f, 5f);
-            if(flip == 2)
+            if(flip == audioSources.Length - 1)
             {
                 flip = 0;
             }

@@ -27,10 +27,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixer : Object
-    {
-    }
-
     public class AudioMixerGroup : Object
     {
     }

@@ -253,17 +253,6 @@ public static class Debug
     }
 }
 
-public static class Resources
-{
-    /// <summary>
-    /// There are no assets here.
-    /// </summary>
-    public static Object Load(string path)
-    {
-        return null;
-    }
-}
-
 public class Camera : Behaviour
 {
     public float orthographicSize = 5;
